@@ -86,7 +86,7 @@ public class DressupHandler : MonoBehaviour
         // Pinching scales the whole doll uniformly. The result is clamped so it never goes below
         // 2; for example, a delta of -50 from scale 2.3 gives 1.8, which becomes 2.
         FingerGestures.OnPinchMove += (Vector2 fingerPos1, Vector2 fingerPos2, float delta) => {
-            if(UIController.instance.cState == UIController.CONTROL_STATE.NONE)
+            if(UIController.instance.cState == UIController.GameState.NONE)
                 return;
         
             float newScale = transform.localScale.x + delta * 0.01f;
@@ -588,10 +588,12 @@ public class DressupHandler : MonoBehaviour
 
     public void SetNextShoeModel()
     {
+        this.SetShoeModel(ShoeIndex+1);
     }
 
     public void SetPrevShoeModel()
     {
+        this.SetShoeModel(ShoeIndex-1);
     }
 
     public void SetShoeColor(Color newColor)

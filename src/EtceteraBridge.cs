@@ -24,10 +24,24 @@ public class EtceteraBridge
     public static void PromptLoadOrSave()
     {
         string[] m = new string[] {"Load", "Save", "Delete", "Cancel"};
+        ShowButtons("Princess", m, PromptLoadOrSaveClicked);
+    }
+
+    /// <summary>
+    /// Shows a dialog of buttons; the chosen one is handed to answered, which removes itself.
+    /// </summary>
+    static void ShowButtons(string title, string[] options, System.Action<string> answered)
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent += answered;
+        if(options.Length == 2)
+            EtceteraAndroid.showAlert(title, string.Empty, options[0], options[1]);
+        else
+            EtceteraAndroid.showButtonList(title, options);
     }
 
     public static void PromptLoadOrSaveClicked(string choice)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= PromptLoadOrSaveClicked;
         if(choice == "Load")
         {
             DressupHandler.Instance.LoadDress();
@@ -52,15 +66,25 @@ public class EtceteraBridge
         m.AddRange(DressupHandler.Instance.PrincessNames);
         m.Add ("Delete All");
         m.Add ("Cancel");
+        ShowButtons("Delete which Princess?", m.ToArray(), AskForNameDeleteConfirm);
     }
 
     public static void AskForNameDeleteConfirm(string choice)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= AskForNameDeleteConfirm;
+        if(choice == "Cancel")
+            return;
+        pName = choice;
         string[] m = new string[] {"yes", "No"};
+        if(choice == "Delete All")
+            ShowButtons("Delete all Princesses?", m, AskForNameDeleteAllConfirm);
+        else
+            ShowButtons("Delete " + choice + "?", m, AskForNameDeleteConfirmClick);
     }
 
     public static void AskForNameDeleteConfirmClick(string choice)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= AskForNameDeleteConfirmClick;
         if(choice == "yes")
         {
             DressupHandler.Instance.DeleteEntry(pName);
@@ -73,6 +97,7 @@ public class EtceteraBridge
 
     public static void AskForNameDeleteAllConfirm(string choice)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= AskForNameDeleteAllConfirm;
         if(choice == "yes")
         {
             DressupHandler.Instance.DeleteAll();
@@ -86,6 +111,9 @@ public class EtceteraBridge
     public static void AskForNameSave(string lastPrincess)
     {
         pName = lastPrincess;
+        EtceteraAndroid.showAlertPrompt("Save Princess", "Enter a Name for your Princess.", "Princess", lastPrincess, "Save", "Cancel");
+        EtceteraAndroidManager.promptFinishedWithTextEvent += FinishedGetNameSave;
+        EtceteraAndroidManager.promptCancelledEvent += CancelledPrompt;
     }
 
     /// <summary>
@@ -93,6 +121,7 @@ public class EtceteraBridge
     /// </summary>
     public static void FinishedGetNameSave(string enteredName)
     {
+        CancelledPrompt();
         if(enteredName == string.Empty)
             enteredName = pName;
             
@@ -103,6 +132,7 @@ public class EtceteraBridge
     {
         pName = PrincessName;
         string[] m = new string[] {"Overwrite", "Cancel"};
+        ShowButtons("Overwrite " + PrincessName + "?", m, AcceptOverwrite);
     }
 
     /// <summary>
@@ -110,6 +140,7 @@ public class EtceteraBridge
     /// </summary>
     public static void AcceptOverwrite(string buttonClicked)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= AcceptOverwrite;
         if(buttonClicked == "Overwrite")
         {
             DressupHandler.Instance.SaveData(pName);
@@ -122,10 +153,12 @@ public class EtceteraBridge
     public static void PrincessDoesNotExist(string PrincessName)
     {
         string[] m = new string[] {"Try Something Else", "Cancel"};
+        ShowButtons(PrincessName + " does not exist", m, DoesNotExistClicked);
     }
 
     public static void DoesNotExistClicked(string choice)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= DoesNotExistClicked;
         if(choice == "Try Something Else")
         {
             DressupHandler.Instance.LoadDress();
@@ -139,6 +172,7 @@ public class EtceteraBridge
         m.Add ("Cancel");
 
         string[] options = m.ToArray ();
+        ShowButtons("Load which Princess?", options, FinishedGetNameLoad);
     }
 
     /// <summary>
@@ -147,14 +181,19 @@ public class EtceteraBridge
     /// </summary>
     public static void FinishedGetNameLoad(string pName)
     {
+        EtceteraAndroidManager.alertButtonClickedEvent -= FinishedGetNameLoad;
         if(pName == "Cancel")
             return;
             
         DressupHandler.Instance.LoadData(pName);
     }
     
+    /// <summary>
+    /// Ends the name prompt: its listeners are removed, whether it was answered or cancelled.
+    /// </summary>
     public static void CancelledPrompt()
     {
-        
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= FinishedGetNameSave;
+        EtceteraAndroidManager.promptCancelledEvent -= CancelledPrompt;
     }
 }

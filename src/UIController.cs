@@ -22,7 +22,7 @@ public class UIController : MonoBehaviour {
 
 	public UICamera uiCam;
 
-	public enum GameState{Dress,Play,}
+	public enum GameState{Dress,Play,INTRO,NONE,}
 
 	public GameState cState;
 	void Start () {
@@ -268,7 +268,12 @@ public class UIController : MonoBehaviour {
 		}	
 		else if (choice.Contains("SHOE"))
 		{
-			
+			if(int.TryParse(choice.Replace("SHOE", string.Empty),out index))
+			{
+				doll.SetShoeModel(index);
+				return;
+	
+			}
 		}
 	}
 	

@@ -93,12 +93,12 @@ public class UIPanelLoadingProgressObject : UIAppPanel
 		//set description
 		SetDescription(description);
 		//set progress
+		currentItemProgress = progress;
 		SetProgress(progress);
 	}
 	
 	/// <summary>
-	/// Runs every frame with currentItemProgress, overwriting the percentage and slider any message
-	/// set.
+	/// Runs every frame with currentItemProgress, the progress of the last message.
 	/// </summary>
 	private void Update()
 	{

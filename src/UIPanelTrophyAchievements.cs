@@ -115,10 +115,10 @@ public class UIPanelTrophyAchievements : UIAppPanel
 			string packCode = string.Empty;
 			int totalScore = 0;
 
-			// packCode stays empty, so the header is added once, before the first achievement,
-			// with an empty label.
+			// A header with the pack's code is added before the first achievement of each pack.
 			foreach(GameAchievement achievement in achievements)
 			{
+				packCode = achievement.pack_code;
 				//display the pack titleitem 
 				//-------------
 				if(lastPackCode != packCode)
