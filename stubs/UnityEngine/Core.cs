@@ -1000,7 +1000,9 @@ namespace UnityEngine
 			GameObject copy = CopyObject(source, null, map, made);
 			copy.name = source.name + "(Clone)";
 			copy.transform.localPosition = position ?? source.transform.position;
-			copy.transform.localRotation = rotation ?? source.transform.rotation;
+			Quaternion q = rotation ?? source.transform.rotation;
+			float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			copy.transform.localRotation = n > 0f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : Quaternion.identity;
 			foreach (KeyValuePair<object, object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))
