@@ -115,11 +115,11 @@ public class Facebook
 		Debug.Log("Facebook: posted \"" + message + "\" with " + file);
 		if (runner == null)
 			runner = new GameObject("Facebook (stand-in)").AddComponent<FacebookRunner>();
-		runner.pending.Add(new KeyValuePair<float, Action>(Time.time, () => completionHandler(null, file)));
+		runner.pending.Add(new KeyValuePair<float, Action>(Time.time + 0.5f, () => completionHandler(null, file)));
 	}
 }
 
-// Calls the pending completions on a frame after the one they were queued in; gone with its object on Engine.Clear.
+// Calls the pending completions half a second after they were queued, as a post takes a while; gone with its object on Engine.Clear.
 class FacebookRunner : MonoBehaviour
 {
 	public readonly List<KeyValuePair<float, Action>> pending = new List<KeyValuePair<float, Action>>();

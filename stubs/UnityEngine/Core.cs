@@ -159,11 +159,31 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Every flag in the hierarchy is set first, so a parent's Awake/OnEnable sees its children active.</summary>
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
-			foreach (Transform child in transform.children.ToArray())
-				child.gameObject.SetActiveRecursively(state);
+			List<GameObject> changed = new List<GameObject>();
+			SetFlags(state, changed);
+			foreach (GameObject go in changed)
+			{
+				if (go.pendingInit || go.destroyed || go.activeSelf != state)
+					continue;
+				if (state)
+					Engine.Wake(go);
+				else
+					Engine.Sleep(go);
+			}
+		}
+
+		void SetFlags(bool state, List<GameObject> changed)
+		{
+			if (activeSelf != state)
+			{
+				activeSelf = state;
+				changed.Add(this);
+			}
+			foreach (Transform child in transform.children)
+				child.gameObject.SetFlags(state, changed);
 		}
 
 		internal Component Attach(Type type)

@@ -81,6 +81,21 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public bool useGravity = true;
 		public float angularDrag = 0.05f;
+		// Linear motion: a collision pushes the body by the other's speed, it rolls on, slowed by drag.
+		public Vector3 velocity = Vector3.zero;
+		public float drag;
+
+		internal void Move(float dt)
+		{
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0)
+				velocity.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0)
+				velocity.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0)
+				velocity.z = 0;
+			velocity = velocity * Math.Max(0f, 1f - drag * dt);
+			transform.position += velocity * dt;
+		}
 
 		internal void Spin(float dt)
 		{
@@ -185,7 +200,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Spins every rigidbody on an active object, then sends "OnCollisionEnter" to a rigidbody's object when its
+		/// Spins and moves every rigidbody on an active object, then sends "OnCollisionEnter" to a rigidbody's object when its
 		/// collider starts to overlap another collider; the Collision carries the other collider's world movement
 		/// since the last step divided by the frame time.
 		/// </summary>
@@ -199,7 +214,10 @@ namespace UnityEngine
 					bodies.Add(rb);
 			}
 			foreach (Rigidbody rb in bodies)
+			{
 				rb.Spin(dt);
+				rb.Move(dt);
+			}
 
 			List<Collider> colliders = LiveColliders();
 			Dictionary<Collider, Vector3> centres = new Dictionary<Collider, Vector3>();
@@ -225,6 +243,7 @@ namespace UnityEngine
 					Vector3 moved = sLastCentres.TryGetValue(other, out last) ? centres[other] - last : Vector3.zero;
 					Vector3 speed = dt > 0f ? moved / dt : Vector3.zero;
 					Collision col = new Collision { collider = other, impactForceSum = speed, relativeVelocity = speed };
+					rb.velocity += speed;
 					messages.Add(new KeyValuePair<GameObject, Collision>(rb.gameObject, col));
 				}
 			}
