@@ -59,8 +59,6 @@ public class TrackableBehaviour : MonoBehaviour
 
 	public Status CurrentStatus { get; private set; }
 	public Trackable Trackable { get; internal set; }
-	public string TrackableName { get { return Trackable != null ? Trackable.Name : name; } }
-
 	public void RegisterTrackableEventHandler(ITrackableEventHandler handler)
 	{
 		handlers.Add(handler);
@@ -94,8 +92,6 @@ public abstract class Tracker
 public class ImageTracker : Tracker
 {
 	readonly List<DataSet> active = new List<DataSet>();
-
-	public IEnumerable<DataSet> ActiveDataSets { get { return active; } }
 
 	public DataSet CreateDataSet()
 	{

@@ -28,7 +28,6 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public string spriteName;
 }
 
 public class UISlicedSprite : UISprite

@@ -415,11 +415,6 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, time = Time.time + time, rate = Math.Max(repeatRate, 0.0001f) });
 		}
 
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(t => t.owner == this);
-		}
-
 		public static void print(object message)
 		{
 			Debug.Log(message);

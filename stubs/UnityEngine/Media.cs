@@ -111,11 +111,6 @@ namespace UnityEngine
 			playing = null;
 		}
 
-		public bool IsPlaying(string name)
-		{
-			return playing == name;
-		}
-
 		protected internal override void OnCloned(Component original)
 		{
 			mStates = new Dictionary<string, AnimationState>();
@@ -133,7 +128,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 
 		public bool isPlaying { get; private set; }
 
@@ -180,7 +174,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float remainingDistance { get { return Vector3.Distance(destination, transform.position); } }
 
 		protected internal override void EngineTick()
 		{

@@ -68,7 +68,6 @@ namespace UnityEngine
 			set { mMaterial = value; }
 		}
 
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		protected internal override void OnCloned(Component original)
 		{
@@ -121,10 +120,6 @@ namespace UnityEngine
 			return mTextures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
-		public bool HasProperty(string propertyName)
-		{
-			return propertyName == "_Color" || propertyName == "_MainTex" || mColors.ContainsKey(propertyName) || mTextures.ContainsKey(propertyName);
-		}
 	}
 
 	public class Texture : Object
@@ -169,16 +164,6 @@ namespace UnityEngine
 		{
 			if (x >= 0 && y >= 0 && x < mWidth && y < mHeight)
 				mPixels[y * mWidth + x] = color;
-		}
-
-		public Color[] GetPixels()
-		{
-			return (Color[])mPixels.Clone();
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			Array.Copy(colors, mPixels, Math.Min(colors.Length, mPixels.Length));
 		}
 
 		/// <summary>Bilinear sample at u, v in 0..1 (texel centres at (i + 0.5) / size), clamped at the edges.</summary>
@@ -236,11 +221,6 @@ namespace UnityEngine
 				}
 			}
 			return true;
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			return Graphics.EncodePng(mPixels, mWidth, mHeight);
 		}
 	}
 

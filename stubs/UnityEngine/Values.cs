@@ -298,7 +298,6 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { mCenter = center; mExtents = size * 0.5f; }
 
 		public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-		public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
 		public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
 		public Vector3 min { get { return mCenter - mExtents; } }
 		public Vector3 max { get { return mCenter + mExtents; } }
@@ -334,8 +333,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
@@ -352,19 +349,13 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		// Like Unity: halves go to the even number.
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float PingPong(float t, float length)
 		{
 			float r = t - (float)Math.Floor(t / (length * 2f)) * length * 2f;
 			return length - Math.Abs(r - length);
-		}
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 		}
 	}
 
