@@ -147,7 +147,7 @@ public static class Scene
 		animEvents.animationObject = dollAnim;
 		animEvents.animationList = new string[] { "idle_01", "twirl", "wave" };
 
-		// The studios' world parts; templates (prefabs) are kept inactive.
+		// The studios' world parts; templates are prefabs, out of the scene.
 		GameObject dressLight = Make("DressLight", Make("DressStudio", null, Vector3.zero), new Vector3(0, 12, -6));
 		GameObject playStudio = Make("PlayStudio", null, Vector3.zero);
 		GameObject[] playLights = { Make("PlayLight1", playStudio, new Vector3(-4, 8, 0)), Make("PlayLight2", playStudio, new Vector3(4, 8, 0)) };
@@ -161,9 +161,8 @@ public static class Scene
 		LockPosition ballLock = ball.GetComponent<LockPosition>();
 		ballLock.lockY = true;
 		ballLock.initialY = 0.5f;
-		GameObject prefabs = Make("Prefabs", null, Vector3.zero);
-		GameObject balloon = Make("Balloon", prefabs, new Vector3(0, 5, 0), typeof(Renderer));
-		balloon.active = false;
+		GameObject balloon = Make("Balloon", null, new Vector3(0, 5, 0), typeof(Renderer));
+		Engine.Prefab(balloon);
 		Make("Balloons", playStudio, new Vector3(0, 6, 6), typeof(BalloonSpawner)).GetComponent<BalloonSpawner>().balloonPrefab = balloon;
 		GameObject discoBall = Make("DiscoBall", playStudio, new Vector3(0, 7, 3), typeof(Animation), typeof(LoopAnimation));
 		discoBall.animation.clip = new AnimationClip { name = "spin" };
@@ -176,8 +175,8 @@ public static class Scene
 		GameObject[] confetti = new GameObject[4];
 		for (int i = 1; i < 4; i++)
 		{
-			confetti[i] = Make("Confetti" + i, prefabs, new Vector3(0, 6, 0), typeof(Renderer));
-			confetti[i].active = false;
+			confetti[i] = Make("Confetti" + i, null, new Vector3(0, 6, 0), typeof(Renderer));
+			Engine.Prefab(confetti[i]);
 		}
 
 		// The UI: a root far above the world, its camera "Camera" looking along +z, 1 unit = 1 pixel.
@@ -384,14 +383,16 @@ public static class Scene
 		sharing.watermark = Art("watermark", Color.white, new Color(1, 0, 1));
 		sharing.whiteFlash = flash;
 
-		// Achievements, statistics, loading and the notification pop-up. The list item is a prefab kept off-screen.
-		GameObject item = Make("ListItem", UIRootObject, new Vector3(5000, 0));
+		// Achievements, statistics, loading and the notification pop-up. The list item is a prefab.
+		GameObject item = Make("ListItem", UIRootObject, Vector3.zero);
 		Label(Make("TitleObject", item, Vector3.zero), "LabelPack", 0, 0, "");
 		Label(Make("KeyObject", item, Vector3.zero), "LabelKey", 0, 0, "");
 		GameObject value = Make("ValueObject", item, Vector3.zero);
 		foreach (string label in new string[] { "LabelName", "LabelDescription", "LabelPoints" })
 			Label(value, label, 0, 0, "");
 		Make("Icon", value, Vector3.zero, typeof(UISprite));
+		item.transform.parent = null;
+		Engine.Prefab(item);
 		GameObject trophies = Make("TrophyPanel", UIRootObject, new Vector3(-100, 0), typeof(UIPanelTrophyAchievements));
 		UIPanelTrophyAchievements trophyPanel = trophies.GetComponent<UIPanelTrophyAchievements>();
 		trophyPanel.labelPoints = Label(trophies, "TrophyPoints", 0, 200, "").GetComponent<UILabel>();

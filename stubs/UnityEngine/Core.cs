@@ -630,6 +630,14 @@ namespace UnityEngine
 			get { return objects.ToArray(); }
 		}
 
+		/// <summary>For the host: takes the object out of the scene, as a prefab asset that Instantiate copies.</summary>
+		public static void Prefab(GameObject go)
+		{
+			objects.Remove(go);
+			foreach (Transform child in go.transform.children)
+				Prefab(child.gameObject);
+		}
+
 		/// <summary>Runs one frame of fixed game time.</summary>
 		public static void Frame()
 		{
