@@ -922,9 +922,7 @@ namespace UnityEngine
 				return false;
 			try
 			{
-				object result = m.Invoke(target, args);
-				if (result is IEnumerator && m.ReturnType == typeof(IEnumerator) && (name == "Start"))
-					StartRoutine((MonoBehaviour)target, (IEnumerator)result, null);
+				m.Invoke(target, args);
 			}
 			catch (TargetInvocationException e)
 			{
