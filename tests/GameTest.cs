@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test: a fresh data folder, invariant culture, the game's static lists cleared, the scene built.
+/// <summary>Each test: a fresh data folder, invariant culture, the scene built anew (which clears the game's static lists).
 /// The console (the game's logs, dialogs, links) is kept in Log.</summary>
 public abstract class GameTest : IDisposable
 {
@@ -29,11 +29,6 @@ public abstract class GameTest : IDisposable
 	{
 		Screen.width = 1280;
 		Screen.height = 720;
-		CameraController.knownTrackers = null;
-		GroupHighlight.highlit = null;
-		ColorButtonPicker.selectedButtons = null;
-		CameraRenderTexture.customImage = null;
-		CameraRenderTexture.hasCustomImage = false;
 		Scene.Build();
 	}
 
