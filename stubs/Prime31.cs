@@ -174,24 +174,10 @@ public class JPGEncoder
 
 	public void doEncoding()
 	{
-		int width = texture.width, height = texture.height;
-		byte[] data = new byte[width * height * 4];
-		for (int y = 0; y < height; y++)
-		{
-			for (int x = 0; x < width; x++)
-			{
-				// Unity textures run bottom-up, JPEG rows top-down.
-				Color c = texture.GetPixel(x, height - 1 - y);
-				int i = (y * width + x) * 4;
-				data[i] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255);
-				data[i + 1] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255);
-				data[i + 2] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255);
-				data[i + 3] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255);
-			}
-		}
+		byte[] data = texture.ToRgba();
 		using (MemoryStream stream = new MemoryStream())
 		{
-			new StbImageWriteSharp.ImageWriter().WriteJpg(data, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, (int)quality);
+			new StbImageWriteSharp.ImageWriter().WriteJpg(data, texture.width, texture.height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, (int)quality);
 			bytes = stream.ToArray();
 		}
 	}

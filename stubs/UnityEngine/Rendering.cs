@@ -222,6 +222,12 @@ namespace UnityEngine
 			}
 			return true;
 		}
+
+		/// <summary>The pixels as RGBA bytes, rows from the top, as image files hold them.</summary>
+		internal byte[] ToRgba()
+		{
+			return Graphics.ToRgba(mPixels, mWidth, mHeight);
+		}
 	}
 
 	/// <summary>A render target of the given size; nothing is rendered into it.</summary>
@@ -292,32 +298,34 @@ namespace UnityEngine
 			}
 		}
 
-		// Pixels (rows from the bottom) as PNG bytes (rows from the top) through StbImageWriteSharp.
-		internal static byte[] EncodePng(Color[] pixels, int width, int height)
+		// Pixels (rows from the bottom) as RGBA bytes (rows from the top).
+		internal static byte[] ToRgba(Color[] pixels, int width, int height)
 		{
 			byte[] data = new byte[width * height * 4];
 			for (int y = 0; y < height; y++)
 			{
 				for (int x = 0; x < width; x++)
 				{
-					Color c = pixels[(height - 1 - y) * width + x];
+					Color32 c = pixels[(height - 1 - y) * width + x];
 					int i = (y * width + x) * 4;
-					data[i] = ToByte(c.r);
-					data[i + 1] = ToByte(c.g);
-					data[i + 2] = ToByte(c.b);
-					data[i + 3] = ToByte(c.a);
+					data[i] = c.r;
+					data[i + 1] = c.g;
+					data[i + 2] = c.b;
+					data[i + 3] = c.a;
 				}
 			}
+			return data;
+		}
+
+		// Pixels (rows from the bottom) as PNG bytes through StbImageWriteSharp.
+		internal static byte[] EncodePng(Color[] pixels, int width, int height)
+		{
+			byte[] data = ToRgba(pixels, width, height);
 			using (MemoryStream stream = new MemoryStream())
 			{
 				new StbImageWriteSharp.ImageWriter().WritePng(data, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
 				return stream.ToArray();
 			}
-		}
-
-		static byte ToByte(float v)
-		{
-			return (byte)Math.Round(Math.Max(0f, Math.Min(1f, v)) * 255f);
 		}
 
 		internal static void WritePendingShots()

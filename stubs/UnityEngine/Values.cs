@@ -349,9 +349,6 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		// Like Unity: halves go to the even number.
-		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float PingPong(float t, float length)
 		{
 			float r = t - (float)Math.Floor(t / (length * 2f)) * length * 2f;
