@@ -248,6 +248,8 @@ namespace UnityEngine
 	{
 		internal static Color[] sScreen = new Color[0];
 		internal static int sWidth, sHeight;
+		// Set at the start of each frame; the buffer is blackened only when a frame draws into it or reads it.
+		internal static bool sStale = true;
 		internal static List<string> sPendingShots = new List<string>();
 
 		static Graphics()
@@ -257,16 +259,16 @@ namespace UnityEngine
 
 		internal static void EnsureScreen()
 		{
-			if (sWidth == Screen.width && sHeight == Screen.height)
+			if (sWidth != Screen.width || sHeight != Screen.height)
+			{
+				sWidth = Screen.width;
+				sHeight = Screen.height;
+				sScreen = new Color[sWidth * sHeight];
+				sStale = true;
+			}
+			if (!sStale)
 				return;
-			sWidth = Screen.width;
-			sHeight = Screen.height;
-			sScreen = new Color[sWidth * sHeight];
-			Clear();
-		}
-
-		internal static void Clear()
-		{
+			sStale = false;
 			for (int i = 0; i < sScreen.Length; i++)
 				sScreen[i] = Color.black;
 		}
@@ -357,8 +359,7 @@ namespace UnityEngine
 	{
 		static partial void RenderBegin()
 		{
-			Graphics.EnsureScreen();
-			Graphics.Clear();
+			Graphics.sStale = true;
 		}
 
 		static partial void RenderEnd()
