@@ -89,10 +89,9 @@ public abstract class Tracker
 	public enum Type { IMAGE_TRACKER, MARKER_TRACKER }
 }
 
+// Data sets are always live here: nothing is tracked through a camera, so activating one only answers yes.
 public class ImageTracker : Tracker
 {
-	readonly List<DataSet> active = new List<DataSet>();
-
 	public DataSet CreateDataSet()
 	{
 		return new DataSet();
@@ -100,14 +99,12 @@ public class ImageTracker : Tracker
 
 	public bool ActivateDataSet(DataSet dataSet)
 	{
-		if (!active.Contains(dataSet))
-			active.Add(dataSet);
 		return true;
 	}
 
 	public bool DeactivateDataSet(DataSet dataSet)
 	{
-		return active.Remove(dataSet);
+		return true;
 	}
 }
 

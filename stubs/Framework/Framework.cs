@@ -107,12 +107,7 @@ public static class FrameworkExtensions
 {
 	public static void DestroyChildren(this GameObject gameObject)
 	{
-		List<Transform> children = new List<Transform>();
 		foreach(Transform child in gameObject.transform)
-		{
-			children.Add(child);
-		}
-		foreach(Transform child in children)
 		{
 			UnityEngine.Object.Destroy(child.gameObject);
 		}

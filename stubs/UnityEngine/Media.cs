@@ -87,8 +87,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return playing != null; } }
-
 		public bool Play()
 		{
 			return Play(clip.name);
@@ -127,7 +125,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
 
 		public bool isPlaying { get; private set; }
 
@@ -152,13 +149,12 @@ namespace UnityEngine
 
 	/// <summary>
 	/// While enabled (and its object active), moves its transform straight towards destination at speed units per
-	/// second, stopping stoppingDistance short of it without overshooting. It does not turn the transform. Setting
+	/// second, without overshooting. It does not turn the transform. Setting
 	/// destination while disabled is ignored (Unity refuses it too).
 	/// </summary>
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float stoppingDistance;
 		Vector3 mDestination;
 		bool mHasDestination;
 
@@ -180,7 +176,7 @@ namespace UnityEngine
 			if (!mHasDestination)
 				return;
 			Vector3 to = mDestination - transform.position;
-			float left = to.magnitude - stoppingDistance;
+			float left = to.magnitude;
 			if (left <= 0f)
 				return;
 			transform.position = transform.position + to.normalized * Math.Min(speed * Time.deltaTime, left);

@@ -67,7 +67,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 impactForceSum;
-		public Vector3 relativeVelocity;
 	}
 
 	/// <summary>
@@ -242,7 +241,7 @@ namespace UnityEngine
 					Vector3 last;
 					Vector3 moved = sLastCentres.TryGetValue(other, out last) ? centres[other] - last : Vector3.zero;
 					Vector3 speed = dt > 0f ? moved / dt : Vector3.zero;
-					Collision col = new Collision { collider = other, impactForceSum = speed, relativeVelocity = speed };
+					Collision col = new Collision { collider = other, impactForceSum = speed };
 					rb.velocity += speed;
 					messages.Add(new KeyValuePair<GameObject, Collision>(rb.gameObject, col));
 				}

@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public float depth;
 		public RenderTexture targetTexture;
 
 		/// <summary>The enabled camera on the first active object tagged "MainCamera", or null.</summary>
