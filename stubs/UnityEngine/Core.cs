@@ -607,7 +607,7 @@ namespace UnityEngine
 		internal static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		internal static int frameCount;
 		internal static bool inFrame;
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		/// <summary>Raised after Clear, so stand-ins with static state start anew.</summary>
@@ -850,13 +850,14 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		static IEnumerable<MethodInfo> Candidates(Type type, string name)
+		/// <summary>The methods of that name and parameter count, public or private, the most derived first.</summary>
+		static IEnumerable<MethodInfo> Candidates(Type type, string name, int parameters)
 		{
 			for (Type t = type; t != null; t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(Flags))
 				{
-					if (m.Name == name && m.GetParameters().Length == 1)
+					if (m.Name == name && m.GetParameters().Length == parameters)
 						yield return m;
 				}
 			}
@@ -864,22 +865,17 @@ namespace UnityEngine
 
 		internal static MethodInfo Find(Type type, string name, int parameters)
 		{
-			string key = type.FullName + ":" + name + ":" + parameters;
+			(Type, string, int) key = (type, name, parameters);
 			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
-				return found;
-			for (Type t = type; t != null && found == null; t = t.BaseType)
+			if (!methods.TryGetValue(key, out found))
 			{
-				foreach (MethodInfo m in t.GetMethods(Flags))
+				foreach (MethodInfo m in Candidates(type, name, parameters))
 				{
-					if (m.Name == name && m.GetParameters().Length == parameters)
-					{
-						found = m;
-						break;
-					}
+					found = m;
+					break;
 				}
+				methods[key] = found;
 			}
-			methods[key] = found;
 			return found;
 		}
 
@@ -890,7 +886,7 @@ namespace UnityEngine
 			object[] args = null;
 			if (allowValue && value != null)
 			{
-				foreach (MethodInfo c in Candidates(target.GetType(), name))
+				foreach (MethodInfo c in Candidates(target.GetType(), name, 1))
 				{
 					Type pt = c.GetParameters()[0].ParameterType;
 					object arg = pt.IsInstanceOfType(value) ? value : null;
