@@ -129,8 +129,10 @@ public static class Commands
 		return new Vector2((float)Math.Round(p.x, 1), (float)Math.Round(p.y, 1));
 	}
 
+	// A frame passes before the touch, as between two touches on a phone, so what was just shown is laid out.
 	static string Touch(string name, Func<Vector2, string> action)
 	{
+		Engine.Frame();
 		GameObject go = Scene.Find(name);
 		if (go == null)
 			return name + ": not found";

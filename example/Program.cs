@@ -8,7 +8,7 @@ public static class Program
 {
 	public static void Main()
 	{
-		Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "DressDesignAR");
+		Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "dress-up");
 		Directory.CreateDirectory(Application.persistentDataPath);
 		Console.WriteLine("persistentDataPath: " + Application.persistentDataPath);
 		Scene.Build();

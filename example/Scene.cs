@@ -190,6 +190,7 @@ public static class Scene
 		Label(intro, "IntroLabel", 0, 60, "Dress up your princess!");
 		Make("START", intro, new Vector3(0, -120), typeof(BoxCollider), typeof(ChangeStateOnClick)).GetComponent<ChangeStateOnClick>().newState = UIController.GameState.Dress;
 		GameObject noTracker = Label(UIRootObject, "NoTrackerWarning", 0, 200, "Point the camera at the card");
+		noTracker.AddComponent<HideOnStateNew>().hideOnState = UIController.GameState.Dress;
 		noTracker.active = false;
 
 		// Dress UI: the top menu, the hide toggle and the lower choice panels.
@@ -321,6 +322,12 @@ public static class Scene
 		GameObject dressButton = Make("DRESSSTUDIO", playUI, new Vector3(-560, 320), typeof(BoxCollider), typeof(ChangeStateOnClick), typeof(HideShow));
 		Send(Make("SNAP", playUI, new Vector3(-460, 320), typeof(BoxCollider), typeof(SendMessageOnTap)), PlayMode, "TakeScreenShot");
 		GameObject customButton = Make("CUSTOMTARGET", playUI, new Vector3(-360, 320), typeof(BoxCollider), typeof(HideShowOnTap));
+		// The captured image, shown beside its button whenever the play UI appears (so after the helper closes).
+		GameObject display = Make("CustomImageDisplay", playUI, new Vector3(-250, 320), typeof(Renderer), typeof(ResizeByScreen), typeof(CameraRenderTexture));
+		ResizeByScreen resize = display.GetComponent<ResizeByScreen>();
+		resize.scaleWidth = resize.scaleHeightByWidth = resize.yIsZ = true;
+		resize.percentWidth = 0.1f;
+		display.GetComponent<CameraRenderTexture>().questionableTexture = Art("questionable", Color.gray, Color.gray);
 		Label(playUI, "ScanHint", 0, 250, "Show the card to the camera").AddComponent<HideOnState>();
 		playUI.SetActiveRecursively(false);
 
@@ -335,17 +342,15 @@ public static class Scene
 		exitCamera.showThese = new GameObject[] { dressUI };
 		cameraModeButton.GetComponent<HideShowOnTap>().showThese = new GameObject[] { cameraMode };
 
-		// The custom target: the scanning helper with its quality label, capture button and captured image.
+		// The custom target: the scanning helper with its quality label and capture button, open in place of the play UI.
 		GameObject helper = Make("CustomPickerHelper", UIRootObject, Vector3.zero);
 		GameObject quality = Label(helper, "ScanQuality", 0, 250, "");
 		Send(Make("CAPTURE", helper, new Vector3(400, -250), typeof(BoxCollider), typeof(SendMessageOnTap)), builder, "CaptureCustomImage");
-		Make("CUSTOMCLOSE", helper, new Vector3(500, -250), typeof(BoxCollider), typeof(HideShowOnTap)).GetComponent<HideShowOnTap>().hideThese = new GameObject[] { helper };
-		GameObject display = Make("CustomImageDisplay", helper, new Vector3(-400, 0), typeof(Renderer), typeof(ResizeByScreen), typeof(CameraRenderTexture));
-		ResizeByScreen resize = display.GetComponent<ResizeByScreen>();
-		resize.scaleWidth = resize.scaleHeightByWidth = resize.yIsZ = true;
-		resize.percentWidth = 0.1f;
-		display.GetComponent<CameraRenderTexture>().questionableTexture = Art("questionable", Color.gray, Color.gray);
+		HideShowOnTap closeHelper = Make("CUSTOMCLOSE", helper, new Vector3(500, -250), typeof(BoxCollider), typeof(HideShowOnTap)).GetComponent<HideShowOnTap>();
+		closeHelper.hideThese = new GameObject[] { helper };
+		closeHelper.showThese = new GameObject[] { playUI };
 		helper.SetActiveRecursively(false);
+		customButton.GetComponent<HideShowOnTap>().hideThese = new GameObject[] { playUI };
 		customButton.GetComponent<HideShowOnTap>().showThese = new GameObject[] { helper };
 		GameObject alert = Make("CustomPickerAlert", UIRootObject, Vector3.zero);
 		Label(alert, "AlertText", 0, 100, "Not enough detail, try again");
@@ -359,9 +364,9 @@ public static class Scene
 
 		// Screenshot and sharing.
 		GameObject shots = Make("ScreenshotUI", UIRootObject, Vector3.zero, typeof(SocialPictureSharing));
-		GameObject preview = Make("ScreenshotPreview", shots, new Vector3(0, 50), typeof(Renderer));
-		GameObject border = Make("ScreenshotBorder", shots, new Vector3(0, 50), typeof(UISprite));
 		GameObject shotButtons = Make("ScreenshotButtons", shots, Vector3.zero);
+		GameObject preview = Make("ScreenshotPreview", shotButtons, new Vector3(0, 50), typeof(Renderer));
+		GameObject border = Make("ScreenshotBorder", shotButtons, new Vector3(0, 50), typeof(UISprite));
 		string[] shotActions = { "SaveLocal", "SaveFacebook", "ClosePrompt" };
 		for (int i = 0; i < 3; i++)
 			Send(Make(shotActions[i].ToUpper(), shotButtons, new Vector3(-200 + 200 * i, -230), typeof(BoxCollider), typeof(SendMessageOnTap)), shots, shotActions[i]);
@@ -443,8 +448,8 @@ public static class Scene
 		Make("HELPCLOSE", help, new Vector3(150, -100), typeof(BoxCollider), typeof(HideShowOnTap)).GetComponent<HideShowOnTap>().hideThese = new GameObject[] { help };
 		help.SetActiveRecursively(false);
 		GameObject info = Make("InfoPanel", UIRootObject, new Vector3(-200, 0));
-		Make("LINK_WEB", info, new Vector3(-100, 50), typeof(BoxCollider), typeof(OpenURLOnClick)).GetComponent<OpenURLOnClick>().linkToOpen = "http://www.example.com/dressdesignar";
-		Make("LINK_STORE", info, new Vector3(100, 50), typeof(BoxCollider), typeof(WWWlink)).GetComponent<WWWlink>().toURL = "market://details?id=com.example.dressdesignar";
+		Make("LINK_WEB", info, new Vector3(-100, 50), typeof(BoxCollider), typeof(OpenURLOnClick)).GetComponent<OpenURLOnClick>().linkToOpen = "http://www.example.com/dress-up";
+		Make("LINK_STORE", info, new Vector3(100, 50), typeof(BoxCollider), typeof(WWWlink)).GetComponent<WWWlink>().toURL = "market://details?id=com.example.dressup";
 		Make("INFOCLOSE", info, new Vector3(0, -50), typeof(BoxCollider), typeof(HideShow2)).GetComponent<HideShow2>().HideThese = new GameObject[] { info };
 		info.SetActiveRecursively(false);
 
@@ -524,12 +529,9 @@ public static class Scene
 		Play.confettiEffects = confetti;
 		Play.danceMusics = new AudioClip[] { null, new AudioClip { name = "music1" }, new AudioClip { name = "music2" }, new AudioClip { name = "music3" } };
 		Play.actions = new List<string> { "dance_01", "dance_02" };
-		Play.princessPos = hold.transform;
 		Play.effectsHighlight = effectsTab.GetComponent<UISlicedSprite>();
 		Play.actionsHighlight = actionsTab.GetComponent<UISlicedSprite>();
 		Play.dressLight = dressLight;
-		Play.playLights = playLights;
-		Play.whiteFlash = flash;
 		CameraController cameraController = ARCamera.GetComponent<CameraController>();
 		cameraController.playController = Play;
 		cameraController.NoTrackerWarning = noTracker;

@@ -117,6 +117,7 @@ public class DataController : MonoBehaviour {
 		// Grid repositioning runs again after the copies are added so they are laid out.
 		mUiGrid.repositionNow = true;
 		mUiDragPanel.ResetPosition();
+		mUiDragPanel.SendMessage("SetSnap", Vector2.zero);
 		
 	}
 	
@@ -135,6 +136,7 @@ public class DataController : MonoBehaviour {
 		
 		mUiGrid.repositionNow = true;
 		mUiDragPanel.ResetPosition();
+		mUiDragPanel.SendMessage("SetSnap", Vector2.zero);
 		
 		NewPrincessButton.SetActiveRecursively(false);
 		
@@ -238,6 +240,7 @@ public class DataController : MonoBehaviour {
 		
 		mUiGrid.repositionNow = true;
 		mUiDragPanel.ResetPosition();
+		mUiDragPanel.SendMessage("SetSnap", Vector2.zero);
 	}
 	
 	/// <summary>

@@ -341,8 +341,8 @@ public class DressupHandler : MonoBehaviour
 		this.SetFace(faceIndex);
 		
 		
-		// The shoe colour and ShoeIndex are restored but never reapplied here.
 		activeShoeColor = shoeColor;	
+		this.SetShoeModel(ShoeIndex);
 		
 		dressModeObject.ResetDoll ();
 		

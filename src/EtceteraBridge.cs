@@ -27,16 +27,28 @@ public class EtceteraBridge
         ShowButtons("Princess", m, PromptLoadOrSaveClicked);
     }
 
+    static System.Action<string> openButtons;
+
     /// <summary>
-    /// Shows a dialog of buttons; the chosen one is handed to answered, which removes itself.
+    /// Shows a dialog of buttons; the chosen one is handed to answered, which removes itself, and
+    /// CancelledButtons removes it when the dialog is dismissed without a button.
     /// </summary>
     static void ShowButtons(string title, string[] options, System.Action<string> answered)
     {
+        openButtons = answered;
         EtceteraAndroidManager.alertButtonClickedEvent += answered;
+        EtceteraAndroidManager.alertCancelledEvent -= CancelledButtons;
+        EtceteraAndroidManager.alertCancelledEvent += CancelledButtons;
         if(options.Length == 2)
             EtceteraAndroid.showAlert(title, string.Empty, options[0], options[1]);
         else
             EtceteraAndroid.showButtonList(title, options);
+    }
+
+    static void CancelledButtons()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= openButtons;
+        EtceteraAndroidManager.alertCancelledEvent -= CancelledButtons;
     }
 
     public static void PromptLoadOrSaveClicked(string choice)

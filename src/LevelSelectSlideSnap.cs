@@ -49,9 +49,11 @@ public class LevelSelectSlideSnap : MonoBehaviour
         // becomes -2.
         int snap = (int) (cOff/gridOffset + (Mathf.Abs(cOff % gridOffset) > (gridOffset * 0.5f) ? -1 : 0));
         
-        if(snap == uiGridSorter.transform.GetChildCount())
+        // Snaps run negative, so a drag past the end comes back to the last shown slot.
+        int slots = uiGridSorter.GetComponentsInChildren<PrincessSaveNode>().Length;
+        if(snap <= -slots)
         {
-            snap--;
+            snap = 1 - slots;
         }
 
         // Clamped to 0 so the strip never snaps right of its first cell.
@@ -116,5 +118,8 @@ public class LevelSelectSlideSnap : MonoBehaviour
         Vector4 tempClip = uiPanelSorter.clipRange;
         tempClip.x += frameOffset;
         uiPanelSorter.clipRange = tempClip;
+
+        // Follows the grid's layout, which a rebuilt list gets a frame later.
+        UpdateChildButton(desiredPosition);
     }
 }

@@ -262,6 +262,7 @@ public class PlayController : MonoBehaviour {
 
 	public void ChangeAction(int ai = 0) {
 		if (ai == -1) return;
+		actionIndex = ai;
 		isWalking = false;
 		// Stops the agent where it stands before the dance starts.
 		dollAgent.destination = dollAgent.transform.position;

@@ -51,8 +51,11 @@ public static class EtceteraAndroid
 	{
 		string folder = Path.Combine(Application.persistentDataPath, "gallery");
 		Directory.CreateDirectory(folder);
+		// Each save adds a picture: a taken title gets a number, "title 2", "title 3"...
 		string file = Path.Combine(folder, title + Path.GetExtension(path));
-		File.Copy(path, file, true);
+		for (int n = 2; File.Exists(file); n++)
+			file = Path.Combine(folder, title + " " + n + Path.GetExtension(path));
+		File.Copy(path, file);
 		Debug.Log("Gallery: saved " + file);
 	}
 }
@@ -62,6 +65,7 @@ public static class EtceteraAndroidManager
 	public static event Action<string> alertButtonClickedEvent;
 	public static event Action<string> promptFinishedWithTextEvent;
 	public static event Action promptCancelledEvent;
+	public static event Action alertCancelledEvent;
 
 	static EtceteraAndroidManager()
 	{
@@ -70,6 +74,7 @@ public static class EtceteraAndroidManager
 			alertButtonClickedEvent = null;
 			promptFinishedWithTextEvent = null;
 			promptCancelledEvent = null;
+			alertCancelledEvent = null;
 		};
 	}
 
@@ -87,12 +92,18 @@ public static class EtceteraAndroidManager
 			alertButtonClickedEvent(text);
 	}
 
-	// Host: the user cancels the open dialog.
+	// Host: the user cancels the open dialog (the back key).
 	public static void Cancel()
 	{
+		string kind = EtceteraAndroid.openDialog;
 		EtceteraAndroid.openDialog = null;
-		if (promptCancelledEvent != null)
-			promptCancelledEvent();
+		if (kind == "prompt")
+		{
+			if (promptCancelledEvent != null)
+				promptCancelledEvent();
+		}
+		else if (alertCancelledEvent != null)
+			alertCancelledEvent();
 	}
 }
 

@@ -152,22 +152,21 @@ public class JobTests : GameTest
 	public void J07_PlayMode()
 	{
 		Transform doll = Scene.Doll.transform;
-		Run("tap START", "tap PLAYSTUDIO");
+		Run("tap START", "tap PLAYSTUDIO", "tap EFFECT02"); // tapped as soon as its grid is shown
 		Assert.Null(doll.parent);
 		Assert.Equal(3f, doll.localScale.x);
-		TapWorld(3, 2);
-		Assert.Equal("walk", Playing);
-		Run("wait 3");
-		Assert.Equal("idle_02", Playing);
-		Near(new Vector3(3, 0, 1.5f), doll.position); // where the tap met the ground (in front of the ball)
-		Run("tap EFFECT02");
 		Assert.True(Scene.PlayMode.audio.isPlaying);
 		Assert.Equal("music2", Scene.PlayMode.audio.clip.name);
 		Assert.True(On("Confetti2(Clone)"), "the spawned confetti is shown");
 		Same(Lit, Sprite("EFFECT02/Background"));
 		Same(Unlit, Sprite("EFFECT00/Background"));
-		Run("tap ACTION01");
-		Assert.Equal("dance_02", Playing);
+		TapWorld(3, 2);
+		Assert.Equal("walk", Playing);
+		Run("wait 3");
+		Assert.Equal("idle_02", Playing);
+		Near(new Vector3(3, 0, 1.5f), doll.position); // where the tap met the ground (in front of the ball)
+		Run("tap ACTION01", "tap NEXTACTION");
+		Assert.Equal("dance_01", Playing); // the one after the chosen one
 		Vector3 toCamera = Scene.ARCamera.transform.position - doll.position;
 		Assert.Equal((float)(Math.Atan2(toCamera.x, toCamera.z) * 180 / Math.PI + 360) % 360, doll.eulerAngles.y, 1);
 		Near(Vector3.up, doll.up);
@@ -185,6 +184,7 @@ public class JobTests : GameTest
 		Transform doll = Scene.Doll.transform, arCamera = Scene.ARCamera.transform;
 		Run("tap START");
 		Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.CurrentFocusMode);
+		Assert.False(On("NoTrackerWarning"));
 		Run("tap PLAYSTUDIO", "wait 0.1");
 		Assert.True(On("NoTrackerWarning") && On("ScanHint"));
 		Run("found ImageTarget", "wait 0.1");
@@ -223,7 +223,8 @@ public class JobTests : GameTest
 		Assert.True(CameraRenderTexture.hasCustomImage);
 		Assert.Equal(1280, CameraRenderTexture.customImage.width);
 		Assert.True(Scene.UICameraObject.camera.enabled);
-		Run("tap CUSTOMCLOSE", "tap CUSTOMTARGET");
+		Run("tap CUSTOMCLOSE");
+		Assert.True(On("CustomImageDisplay"));
 		Assert.Same(CameraRenderTexture.customImage, Mat("CustomImageDisplay").mainTexture);
 	}
 
@@ -252,9 +253,11 @@ public class JobTests : GameTest
 		Assert.True(On("SaveSuccessful"));
 		Assert.False(On("SavePending"));
 		Run("tap SAVELOCAL");
-		Assert.Equal(File.ReadAllBytes(Path.Combine(Dir, "Princess.png")), File.ReadAllBytes(Path.Combine(Dir, "gallery", "DressDesignAR Princess.png")));
+		Assert.Equal(File.ReadAllBytes(Path.Combine(Dir, "Princess.png")), File.ReadAllBytes(Assert.Single(Directory.GetFiles(Path.Combine(Dir, "gallery")))));
 		Run("tap CLOSEPROMPT");
-		Assert.False(On("ScreenshotButtons") || On("SaveSuccessful"));
+		Assert.False(On("ScreenshotButtons") || On("ScreenshotPreview") || On("ScreenshotBorder") || On("SaveSuccessful"));
+		Run("tap SNAP", "wait 1", "tap SAVELOCAL");
+		Assert.Equal(2, Directory.GetFiles(Path.Combine(Dir, "gallery")).Length);
 	}
 
 	[Fact]
@@ -330,8 +333,8 @@ public class JobTests : GameTest
 	public void J13_Links()
 	{
 		Run("tap INFO", "tap LINK_WEB", "tap LINK_STORE");
-		Assert.Contains("WebView: http://www.example.com/dressdesignar", Log);
-		Assert.Contains("OpenURL: market://details?id=com.example.dressdesignar", Log);
+		Assert.Contains("WebView: http://www.example.com/dress-up", Log);
+		Assert.Contains("OpenURL: market://details?id=com.example.dressup", Log);
 	}
 
 	[Fact]

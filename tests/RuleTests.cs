@@ -19,9 +19,9 @@ public class RuleTests : GameTest
 		DressupHandler d = Scene.Handler;
 		Material dress = DressMaterial, skin = d.Skin.renderer.material;
 		return string.Join(" ", d.DressIndex, d.DressTextureIndex, d.DressTexturePrintIndex, d.isPrint, d.faceIndex, d.HairIndex, d.ShoeIndex,
-			d.activeDressColor, d.activeDress2Color, d.activeHairColor, d.activeSkinTone, d.activeShoeColor, Shown(d.Dresses), Shown(d.Hairs),
+			d.activeDressColor, d.activeDress2Color, d.activeHairColor, d.activeSkinTone, d.activeShoeColor, Shown(d.Dresses), Shown(d.Hairs), Shown(d.Shoes),
 			dress.GetTexture("_FaceTex").name, dress.GetColor("_Color"), dress.GetColor("_FaceColor"), d.Hairs[d.HairIndex].renderer.material.color,
-			skin.mainTexture.name, skin.color);
+			d.Shoes[d.ShoeIndex].renderer.material.color, skin.mainTexture.name, skin.color);
 	}
 
 	[Fact]
@@ -140,8 +140,9 @@ public class RuleTests : GameTest
 		Assert.Equal(new[] { "Anna", "Belle" }, Names);
 		Run("send EtceteraBridge PromptLoadOrSave", "answer Save");
 		Assert.Contains("Prompt: Save Princess | Enter a Name for your Princess. \"Belle\"", Log);
-		Run("answer", "tap SAVEDEVICE", "cancel", "tap SAVEDEVICE", "answer Cara");
+		Run("answer", "tap SAVEDEVICE", "cancel", "tap LOADDEVICE", "cancel", "tap SAVEDEVICE", "answer Cara", "answer OK");
 		Assert.Equal(4, Count(Log, "SAVE SUCCESS")); // Anna, Belle, Belle again for the empty answer, Cara
+		Assert.DoesNotContain("does not exist", Log); // the dismissed load dialog left no listener behind
 		Assert.Equal(new[] { "Anna", "Belle", "Cara" }, Names);
 		Run("send EtceteraBridge PromptLoadOrSave", "answer Delete", "answer Delete All");
 		Assert.Contains("Alert: Delete all Princesses? |  [yes] [No]", Log);
@@ -163,11 +164,16 @@ public class RuleTests : GameTest
 		Run("drag z_Anna/Button -160 0", "wait 2"); // 1.8 cells: over half a cell goes on to the next
 		Assert.Equal(-400f, strip.localPosition.x, 1);
 		Assert.Equal(2, Option("SAVESLOT"));
-		Run("tap SAVESLOT");
+		Run("tap SAVESLOT", "wait 2"); // the list rebuilt: at its start, the buttons on the slot shown there
 		Assert.Equal("Belle", PlayerPrefs.GetString("LastSavedPrincess"));
-		Run("drag NewPrincessButton/Button 600 0", "wait 2"); // never right of the first slot
 		Assert.Equal(0f, strip.localPosition.x, 1);
 		Assert.Equal(0, Option("SAVESLOT"));
+		Run("drag NewPrincessButton/Button 600 0", "wait 3"); // never right of the first slot
+		Assert.Equal(0f, strip.localPosition.x, 1);
+		Run("tap BACK", "wait 0.1", "tap LOADTOP", "drag z_Anna/Button -1000 0", "wait 3"); // past the end: the last slot (the template is hidden)
+		Assert.Equal(-200f, strip.localPosition.x, 1);
+		Run("tap LOADSLOT");
+		Assert.Contains("LOAD: Belle", Log);
 	}
 
 	[Fact]
@@ -259,7 +265,7 @@ public class RuleTests : GameTest
 		Run("tap START", "tap PLAYSTUDIO", "tap CUSTOMTARGET", "tap CAPTURE"); // before any frame was judged
 		Assert.True(On("CustomPickerAlert"));
 		Assert.True(builder.mCurrentlyScanning);
-		Run("tap ALERTOK", "quality MEDIUM", "tap CAPTURE", "wait 0.1");
+		Run("tap ALERTOK", "wait 0.5", "quality MEDIUM", "tap CAPTURE", "wait 0.1"); // the resumes queued while the helper opened have run
 		Trackable first = target.Trackable;
 		Assert.NotNull(first);
 		Assert.False(builder.mCurrentlyScanning || On("CustomPickerAlert"));
