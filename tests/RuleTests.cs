@@ -153,24 +153,26 @@ public class RuleTests : GameTest
 	[Fact]
 	public void SlotStripSnapsToWholeSlotsAndPointsTheButtonsAtTheCentredOne()
 	{
-		Run("tap START", "tap SAVEDEVICE", "answer Anna", "tap SAVEDEVICE", "answer Belle", "tap SAVEDRESS", "tap SAVETOP");
+		Run("tap START", "tap SAVEDEVICE", "answer Belle", "tap SAVEDEVICE", "answer Anna", "tap SAVEDRESS", "tap SAVETOP"); // laid out by name
 		Transform strip = Obj("SlotPanel").transform;
 		UIPanel panel = strip.GetComponent<UIPanel>();
 		Run("drag z_Anna/Button -260 0", "wait 2"); // 1.3 cells: whole cells only
 		Assert.Equal(-200f, strip.localPosition.x, 1);
 		Assert.Equal(200f, panel.clipRange.x, 1);
-		Assert.Equal(1, Option("SAVESLOT"));
-		Assert.Equal("Load1", Label("DebugLabel"));
+		Assert.Equal(2, Option("SAVESLOT"));
+		Assert.Equal("Load2", Label("DebugLabel"));
 		Run("drag z_Anna/Button -160 0", "wait 2"); // 1.8 cells: over half a cell goes on to the next
 		Assert.Equal(-400f, strip.localPosition.x, 1);
-		Assert.Equal(2, Option("SAVESLOT"));
+		Assert.Equal(1, Option("SAVESLOT"));
 		Run("tap SAVESLOT", "wait 2"); // the list rebuilt: at its start, the buttons on the slot shown there
 		Assert.Equal("Belle", PlayerPrefs.GetString("LastSavedPrincess"));
 		Assert.Equal(0f, strip.localPosition.x, 1);
 		Assert.Equal(0, Option("SAVESLOT"));
 		Run("drag NewPrincessButton/Button 600 0", "wait 3"); // never right of the first slot
 		Assert.Equal(0f, strip.localPosition.x, 1);
-		Run("tap BACK", "wait 0.1", "tap LOADTOP", "drag z_Anna/Button -1000 0", "wait 3"); // past the end: the last slot (the template is hidden)
+		Run("tap BACK", "wait 0.1", "tap LOADTOP", "wait 0.2");
+		Assert.Equal(1, Option("LOADSLOT")); // Anna's, shown first
+		Run("drag z_Anna/Button -1000 0", "wait 3"); // past the end: the last slot (the template is hidden)
 		Assert.Equal(-200f, strip.localPosition.x, 1);
 		Run("tap LOADSLOT");
 		Assert.Contains("LOAD: Belle", Log);
