@@ -322,7 +322,7 @@ public static class Scene
 		GameObject dressButton = Make("DRESSSTUDIO", playUI, new Vector3(-560, 320), typeof(BoxCollider), typeof(ChangeStateOnClick), typeof(HideShow));
 		Send(Make("SNAP", playUI, new Vector3(-460, 320), typeof(BoxCollider), typeof(SendMessageOnTap)), PlayMode, "TakeScreenShot");
 		GameObject customButton = Make("CUSTOMTARGET", playUI, new Vector3(-360, 320), typeof(BoxCollider), typeof(HideShowOnTap));
-		// The captured image, shown beside its button whenever the play UI appears (so after the helper closes).
+		// The captured image beside its button, hidden while the helper is open: shown again, it takes the last capture.
 		GameObject display = Make("CustomImageDisplay", playUI, new Vector3(-250, 320), typeof(Renderer), typeof(ResizeByScreen), typeof(CameraRenderTexture));
 		ResizeByScreen resize = display.GetComponent<ResizeByScreen>();
 		resize.scaleWidth = resize.scaleHeightByWidth = resize.yIsZ = true;
@@ -342,15 +342,15 @@ public static class Scene
 		exitCamera.showThese = new GameObject[] { dressUI };
 		cameraModeButton.GetComponent<HideShowOnTap>().showThese = new GameObject[] { cameraMode };
 
-		// The custom target: the scanning helper with its quality label and capture button, open in place of the play UI.
+		// The custom target: the scanning helper with its quality label and capture button, in place of the captured image.
 		GameObject helper = Make("CustomPickerHelper", UIRootObject, Vector3.zero);
 		GameObject quality = Label(helper, "ScanQuality", 0, 250, "");
 		Send(Make("CAPTURE", helper, new Vector3(400, -250), typeof(BoxCollider), typeof(SendMessageOnTap)), builder, "CaptureCustomImage");
 		HideShowOnTap closeHelper = Make("CUSTOMCLOSE", helper, new Vector3(500, -250), typeof(BoxCollider), typeof(HideShowOnTap)).GetComponent<HideShowOnTap>();
 		closeHelper.hideThese = new GameObject[] { helper };
-		closeHelper.showThese = new GameObject[] { playUI };
+		closeHelper.showThese = new GameObject[] { display };
 		helper.SetActiveRecursively(false);
-		customButton.GetComponent<HideShowOnTap>().hideThese = new GameObject[] { playUI };
+		customButton.GetComponent<HideShowOnTap>().hideThese = new GameObject[] { display };
 		customButton.GetComponent<HideShowOnTap>().showThese = new GameObject[] { helper };
 		GameObject alert = Make("CustomPickerAlert", UIRootObject, Vector3.zero);
 		Label(alert, "AlertText", 0, 100, "Not enough detail, try again");
