@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class CameraDevice
 {
-	public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+	public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO }
 
 	public static readonly CameraDevice Instance = new CameraDevice();
 
@@ -53,7 +53,7 @@ public class TrackableSource
 
 public class TrackableBehaviour : MonoBehaviour
 {
-	public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED }
+	public enum Status { UNKNOWN, NOT_FOUND, DETECTED, TRACKED }
 
 	readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 
@@ -86,7 +86,7 @@ public class ImageTargetBehaviour : TrackableBehaviour
 
 public abstract class Tracker
 {
-	public enum Type { IMAGE_TRACKER, MARKER_TRACKER }
+	public enum Type { IMAGE_TRACKER }
 }
 
 // Data sets are always live here: nothing is tracked through a camera, so activating one only answers yes.

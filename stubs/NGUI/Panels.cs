@@ -71,7 +71,6 @@ public class UIPanel : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	public bool repositionNow;
 
 	void Update()

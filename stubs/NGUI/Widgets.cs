@@ -19,7 +19,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public string text = "";
 	public Effect effectStyle = Effect.None;

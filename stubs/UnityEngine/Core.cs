@@ -128,12 +128,7 @@ namespace UnityEngine
 		internal bool activeSelf = true;
 		internal bool pendingInit = true;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -312,12 +307,6 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		protected internal virtual void EngineTick()
 		{
 		}
@@ -331,12 +320,10 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
@@ -542,11 +529,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
-		}
-
-		public int GetChildCount()
-		{
-			return children.Count;
 		}
 
 		public int childCount
@@ -1047,7 +1029,6 @@ namespace UnityEngine
 			map[source.transform] = go.transform;
 			go.activeSelf = source.activeSelf;
 			go.tag = source.tag;
-			go.layer = source.layer;
 			go.transform.SetParentRaw(parent);
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
@@ -1108,11 +1089,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime = 0.05f;
-
-		public static int frameCount
-		{
-			get { return Engine.frameCount; }
-		}
 	}
 
 	public static class Screen

@@ -7,12 +7,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-	/// <summary>Reads a file:// address at once (isDone is true after construction); other addresses give an error.</summary>
+	/// <summary>Reads a file:// address at once (isDone is true after construction); other addresses give no bytes.</summary>
 	public class WWW
 	{
 		public bool isDone;
 		public byte[] bytes;
-		public string error;
 
 		public WWW(string url)
 		{
@@ -22,13 +21,10 @@ namespace UnityEngine
 				{
 					bytes = File.ReadAllBytes(url.Substring("file://".Length));
 				}
-				catch (Exception e)
+				catch (Exception)
 				{
-					error = e.Message;
 				}
 			}
-			else
-				error = "Only file:// addresses can be fetched: " + url;
 			isDone = true;
 		}
 
@@ -53,7 +49,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Plays named clips by recording the one playing (the host reads <see cref="playing"/>). States are made on demand
-	/// for any name; CrossFade switches at once; a clip plays until another is played or Stop is called.
+	/// for any name; CrossFade switches at once; a clip plays until another is played.
 	/// </summary>
 	public class Animation : Behaviour
 	{
@@ -102,11 +98,6 @@ namespace UnityEngine
 		public void CrossFade(string animation)
 		{
 			Play(animation);
-		}
-
-		public void Stop()
-		{
-			playing = null;
 		}
 
 		protected internal override void OnCloned(Component original)

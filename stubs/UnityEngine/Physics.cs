@@ -27,10 +27,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// <summary>Collider: enabled is a plain flag (not a Behaviour); bounds is its world-space box.</summary>
@@ -169,7 +166,6 @@ namespace UnityEngine
 					best = t;
 					found = true;
 					hitInfo.collider = c;
-					hitInfo.distance = t;
 					hitInfo.point = ray.GetPoint(t);
 				}
 			}

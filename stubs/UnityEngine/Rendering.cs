@@ -53,7 +53,6 @@ namespace UnityEngine
 	/// <summary>A renderer with one Material of its own, made on first use; a copy made by Instantiate gets its own clone.</summary>
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material mMaterial;
 
 		public Material material
@@ -232,13 +231,10 @@ namespace UnityEngine
 	/// <summary>A render target of the given size; nothing is rendered into it.</summary>
 	public class RenderTexture : Texture
 	{
-		public int depth;
-
 		public RenderTexture(int width, int height, int depth)
 		{
 			mWidth = width;
 			mHeight = height;
-			this.depth = depth;
 		}
 	}
 
