@@ -26,7 +26,7 @@ public class BalloonSpawner : MonoBehaviour {
 		
 		// Integer Range excludes the upper bound, so offsets run from -6 to 7 on x and z.
 		Vector3 pos = new Vector3(gameObject.transform.position.x - Random.Range(-7,7), gameObject.transform.position.y, gameObject.transform.position.z - Random.Range(-7,7));
-		Quaternion rot = new Quaternion(Random.Range(-90,90), Random.Range(-90,90), Random.Range(-90,90), 0);
+		Quaternion rot = Quaternion.Euler(Random.Range(-90,90), Random.Range(-90,90), Random.Range(-90,90));
 		
 		GameObject go = Instantiate(balloonPrefab, pos, rot) as GameObject;
 		go.transform.parent = gameObject.transform;

@@ -37,6 +37,10 @@ public class CameraRenderTexture : MonoBehaviour {
         mRenderTexture = new RenderTexture(512, 512, 16);
     }
 
+    void OnDestroy() {
+        Destroy(mRenderTexture);
+    }
+
     /// <summary>
     /// Clones the named background camera so it renders into the 512x512 texture made in Start; the
     /// clone's first child is removed.

@@ -196,6 +196,8 @@ public class DressupHandler : MonoBehaviour
     /// </summary>
     public void SaveData(string PrincessName = "Princess")
     {
+        // The names are stored as one comma list, so a comma in a name would split it.
+        PrincessName = PrincessName.Replace(",", " ");
         if(!PrincessNames.Contains(PrincessName))
         {
             PrincessNames.Add(PrincessName);
@@ -604,11 +606,12 @@ public class DressupHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// ShoeIndex starts at -1 and would index out of range if a colour is set before a shoe model
-    /// is chosen.
+    /// ShoeIndex starts at -1: a colour set before a shoe model is chosen is kept for SetShoeModel.
     /// </summary>
     public void UpdateShoeColor()
     {
+        if(ShoeIndex < 0)
+            return;
         Shoes[ShoeIndex].renderer.material.color = activeShoeColor;
     }
 }

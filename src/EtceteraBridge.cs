@@ -11,8 +11,8 @@ public class EtceteraBridge
 
     public static void saveImageToDevice(string filePath)
     {
-        // The gallery name uses "sIndex", which is only read here, so repeated saves reuse the
-        // same name.
+        // The gallery name uses "sIndex", which PlayController.ProcessScreenshot counts up before
+        // each save.
         EtceteraAndroid.saveImageToGallery(filePath, "ScreenShot" + PlayerPrefs.GetInt("sIndex", 0));
     }
 

@@ -27,6 +27,9 @@ public class RenameChildren : MonoBehaviour {
 	
 	void DoMath()
 	{
+		// Nothing to replace without an old name.
+		if(string.IsNullOrEmpty(oldName))
+			return;
 		Transform [] trans = gameObject.GetComponentsInChildren<Transform>();
 		foreach( Transform t in trans)
 		{

@@ -76,7 +76,11 @@ public class SocialPictureSharing : MonoBehaviour {
 	public void HandlePost(string message, object result)
 	{
 		savePending.SetActiveRecursively(false);
-		saveSuccessful.SetActiveRecursively(true);
+		// A message is the post's error: it is shown instead of the success.
+		if(message != null)
+			EtceteraBridge.AlertMessage(message);
+		else
+			saveSuccessful.SetActiveRecursively(true);
 	}
 
 	public void ClosePrompt()
@@ -129,13 +133,16 @@ public class SocialPictureSharing : MonoBehaviour {
 		
 		Graphics.DrawTexture(drawPosition, watermark );
 		Application.CaptureScreenshot(fileName);
-		uiCam.enabled = true;
 		
+		// The screen is grabbed at the end of a later frame, so the watermark is drawn again each
+		// frame and the UI camera stays off until the file is written.
 		while(!System.IO.File.Exists(filePath))
 		{
 			Debug.Log("Capture");
-			yield return null;
+			yield return new WaitForEndOfFrame();
+			Graphics.DrawTexture(drawPosition, watermark );
 		}
+		uiCam.enabled = true;
 		
 		Debug.Log("Loading");
 		// Starting size only; LoadImageIntoTexture resizes the texture to the image.

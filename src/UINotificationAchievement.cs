@@ -60,10 +60,10 @@ public class UINotificationAchievement : MonoBehaviour
 	}
 	public void Start()
 	{
-		//make sure the pings are hidden
-		notificationState = UINotificationState.Hidden;
-		// HideDialog schedules DisplayNextNotification one second later, which sets the state to
-		// Hidden and starts draining anything queued before then.
+		//make sure the pings are hidden; the state counts as showing until HideDialog's
+		// DisplayNextNotification, one second later, sets it to Hidden and starts draining anything
+		// queued before then.
+		notificationState = UINotificationState.Showing;
 		HideDialog();
 	}
 	public void QueueNotification(string title,string description,UINotificationType notificationType)

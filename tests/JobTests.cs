@@ -234,7 +234,11 @@ public class JobTests : GameTest
 		Run("tap START", "tap PLAYSTUDIO", "tap SNAP");
 		Assert.Contains("Sound: shutter", Log);
 		Assert.True(On("WhiteFlash"));
+		while (!File.Exists(Path.Combine(Dir, "Princess.png")))
+			Engine.Frame();
+		Assert.False(Scene.UICameraObject.camera.enabled); // still off when the screen is grabbed
 		Run("wait 1");
+		Assert.True(Scene.UICameraObject.camera.enabled);
 		Assert.False(On("WhiteFlash"));
 		Assert.True(File.Exists(Path.Combine(Dir, "Princess.png")));
 		Assert.True(On("ScreenshotPreview") && On("ScreenshotBorder") && On("ScreenshotButtons"));
@@ -252,6 +256,10 @@ public class JobTests : GameTest
 		Run("wait 0.6");
 		Assert.True(On("SaveSuccessful"));
 		Assert.False(On("SavePending"));
+		Run("tap CLOSEPROMPT", "tap SNAP", "wait 1", "tap SAVEFACEBOOK");
+		SocialPictureSharing.instance.HandlePost("The post failed", null);
+		Assert.False(On("SaveSuccessful") || On("SavePending"));
+		Assert.Contains("Alert: The post failed", Log);
 		Run("tap SAVELOCAL");
 		Assert.Equal(File.ReadAllBytes(Path.Combine(Dir, "Princess.png")), File.ReadAllBytes(Assert.Single(Directory.GetFiles(Path.Combine(Dir, "gallery")))));
 		Run("tap CLOSEPROMPT");
@@ -357,6 +365,9 @@ public class JobTests : GameTest
 		for (int i = 0; i < 4; i++)
 			Assert.Contains(Mat("Pane" + i).color.ToString(), floorColours.Select(c => c.ToString()));
 		Assert.True(Obj("Balloons").GetComponentsInChildren<Renderer>().Length > 0, "spawned balloons are shown");
+		// Turned by up to 90° about each axis; angles put straight into x, y and z gave w = 0, a half turn.
+		foreach (Quaternion q in Obj("Balloons").GetComponentsInChildren<Renderer>().Select(r => r.transform.rotation))
+			Assert.True(Math.Abs(q.w) > 0.001f, q + " is a half turn");
 		GameObject ball = Obj("BeachBall");
 		TapWorld(3, 2);
 		Run("wait 3");

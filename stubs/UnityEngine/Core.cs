@@ -589,6 +589,8 @@ namespace UnityEngine
 		internal static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		internal static int frameCount;
 		internal static bool inFrame;
+		// Set once the frame has rendered, while the end-of-frame routines run.
+		internal static bool rendered;
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -624,6 +626,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			inFrame = true;
+			rendered = false;
 			frameCount++;
 			Time.time = frameCount * Time.deltaTime;
 			Input.BeginFrame();
@@ -669,6 +672,7 @@ namespace UnityEngine
 				if (mb.started && IsRunning(mb))
 					Call(mb, "LateUpdate", null, false);
 			}
+			rendered = true;
 			RunRoutines(true);
 			RenderEnd();
 			foreach (KeyValuePair<Object, float> p in pendingDestroys.ToArray())

@@ -245,7 +245,8 @@ namespace UnityEngine
 		internal static int sWidth, sHeight;
 		// Set at the start of each frame; the buffer is blackened only when a frame draws into it or reads it.
 		internal static bool sStale = true;
-		internal static List<string> sPendingShots = new List<string>();
+		// Each pending capture with the frame whose end writes it.
+		internal static List<KeyValuePair<int, string>> sPendingShots = new List<KeyValuePair<int, string>>();
 
 		static Graphics()
 		{
@@ -327,26 +328,29 @@ namespace UnityEngine
 
 		internal static void WritePendingShots()
 		{
-			if (sPendingShots.Count == 0)
+			if (!sPendingShots.Exists(s => s.Key <= Engine.frameCount))
 				return;
 			EnsureScreen();
 			byte[] png = EncodePng(sScreen, sWidth, sHeight);
-			foreach (string fileName in sPendingShots)
+			foreach (KeyValuePair<int, string> shot in sPendingShots.FindAll(s => s.Key <= Engine.frameCount))
 			{
-				string path = Path.Combine(Application.persistentDataPath, fileName);
+				string path = Path.Combine(Application.persistentDataPath, shot.Value);
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
 				File.WriteAllBytes(path, png);
+				sPendingShots.Remove(shot);
 			}
-			sPendingShots.Clear();
 		}
 	}
 
 	public static partial class Application
 	{
-		/// <summary>Queues a PNG of the screen buffer, written at the end of this frame to persistentDataPath/fileName.</summary>
+		/// <summary>
+		/// Queues a PNG of the screen buffer, written to persistentDataPath/fileName at the end of this frame, or of the
+		/// next one when asked once this frame has rendered (from the end-of-frame routines).
+		/// </summary>
 		public static void CaptureScreenshot(string filename)
 		{
-			Graphics.sPendingShots.Add(filename);
+			Graphics.sPendingShots.Add(new KeyValuePair<int, string>(Engine.frameCount + (Engine.rendered ? 1 : 0), filename));
 		}
 	}
 
