@@ -11,16 +11,16 @@ public class HideShowOnTap : MonoBehaviour
 
 	void OnTap()
 	{
-		// DoMath returns null and is not a real iterator. Whether StartCoroutine accepts that
-		// depends on the Unity version.
-		StartCoroutine("DoMath");
+		// HideAndShow returns null and is not a real iterator. Whether StartCoroutine accepts
+		// that depends on the Unity version.
+		StartCoroutine("HideAndShow");
 	}
 	
 	/// <summary>
 	/// Recursive hide and show run before the single-object ones, so a single toggle decides the
 	/// final state of any object listed in both.
 	/// </summary>
-	IEnumerator DoMath(){
+	IEnumerator HideAndShow(){
 		foreach(GameObject g in hideThese){
 			if(g != null)
 				g.SetActiveRecursively(false);

@@ -18,14 +18,14 @@ public class RenameChildren : MonoBehaviour {
 	void Update () {
 		if(execute)
 		{
-			DoMath();
+			RenameAll();
 			
 			// The component removes itself so the rename only happens once.
 			DestroyImmediate(this);
 		}
 	}
 	
-	void DoMath()
+	void RenameAll()
 	{
 		// Nothing to replace without an old name.
 		if(string.IsNullOrEmpty(oldName))

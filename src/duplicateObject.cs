@@ -36,9 +36,9 @@ public class duplicateObject: MonoBehaviour {
 			newObj.name =  string.Format("{0}{1:00}",seedname,iteration);
 			newObj.transform.parent = seed.transform.parent;
 			newObj.transform.localScale = seed.transform.localScale;
-			UILabel foo = newObj.GetComponent<UILabel>();
-			if(foo)
-				foo.text = string.Empty + iteration;
+			UILabel label = newObj.GetComponent<UILabel>();
+			if(label)
+				label.text = string.Empty + iteration;
 		}
 		
 		// Removing itself stops Update from copying again on the next frame.
