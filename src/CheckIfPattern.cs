@@ -40,18 +40,18 @@ public class CheckIfPattern : MonoBehaviour {
     void SetPrintText() {
         printText.enabled = true;
         patternText.enabled = false;
-        styleText.enabled = false; ;
+        styleText.enabled = false;
     }
 
     void SetPatternText() {
         printText.enabled = false;
         patternText.enabled = true;
-        styleText.enabled = false; ;
+        styleText.enabled = false;
     }
 
     void SetStyleText() {
         printText.enabled = false;
         patternText.enabled = false;
-        styleText.enabled = true; ;
+        styleText.enabled = true;
     }
 }

@@ -20,7 +20,7 @@ public class DontShowPageAgain : MonoBehaviour {
         yield return new WaitForSeconds(0.01f);
         // The checkbox's object name is the preferences key, so each page's checkbox needs a
         // unique name.
-        bool shouldIShow = PlayerPrefs.GetInt(dontShowCheckbox.name, 0) == 0 ? true : false;
+        bool shouldIShow = PlayerPrefs.GetInt(dontShowCheckbox.name, 0) == 0;
         dontShowCheckbox.isChecked = !shouldIShow;
 
         if (!shouldIShow)

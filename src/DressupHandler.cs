@@ -320,7 +320,7 @@ public class DressupHandler : MonoBehaviour
 
 		DressTextureIndex = PlayerPrefs.GetInt (PrincessName + "DressTextureIndex", 0);
 		DressTexturePrintIndex = PlayerPrefs.GetInt (PrincessName + "DressTexturePrintIndex", 0);
-		isPrint = (PlayerPrefs.GetInt (PrincessName + "isPrint", 1) == 1 ? true : false);
+		isPrint = PlayerPrefs.GetInt (PrincessName + "isPrint", 1) == 1;
 		DressIndex = PlayerPrefs.GetInt (PrincessName + "DressIndex", 0);
 		faceIndex = PlayerPrefs.GetInt (PrincessName + "FaceIndex", 0);
 		ShoeIndex = PlayerPrefs.GetInt (PrincessName + "ShoeIndex", 0);
@@ -555,7 +555,7 @@ public class DressupHandler : MonoBehaviour
     void UpdateHairColor()
     {
         Hairs[HairIndex].renderer.material.color = activeHairColor;
-        UISprite[] dest = ((HairPanel)).GetComponentsInChildren<UISprite>();
+        UISprite[] dest = HairPanel.GetComponentsInChildren<UISprite>();
 
         foreach(UISprite us in dest)
         {

@@ -57,7 +57,7 @@ public class LevelSelectSlideSnap : MonoBehaviour
         }
 
         // Clamped to 0 so the strip never snaps right of its first cell.
-        desiredPosition = UnityEngine.Mathf.Min(snap * gridOffset, 0);
+        desiredPosition = Mathf.Min(snap * gridOffset, 0);
 
         UpdateChildButton(desiredPosition);
 

@@ -28,8 +28,7 @@ public class PositionByScreen : MonoBehaviour {
 		if (uiRoot == null) {
 			uiRoot = FindObjectOfType(typeof(UIRoot)) as UIRoot;
 		}
-        float tmpScaleFactor = ((float)uiRoot.activeHeight) / Screen.height;
-        scaleFactor = tmpScaleFactor;
+        scaleFactor = ((float)uiRoot.activeHeight) / Screen.height;
         // Both axes are compared even when not set, so an unset axis that differs triggers
         // RePosition every frame.
         if (transform.localPosition.x != Screen.width * positionByX * scaleFactor + offsetX)

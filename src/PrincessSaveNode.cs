@@ -101,7 +101,7 @@ public class PrincessSaveNode : MonoBehaviour {
         DressTextureIndex = PlayerPrefs.GetInt(PrincessName + "DressTextureIndex", 0);
         DressTexturePrintIndex = PlayerPrefs.GetInt(PrincessName + "DressTexturePrintIndex", 0);
         // Stored as 1 or 0; any value other than 1 reads as pattern mode.
-        isPrint = PlayerPrefs.GetInt(PrincessName + "isPrint", 1) == 1 ? true : false;
+        isPrint = PlayerPrefs.GetInt(PrincessName + "isPrint", 1) == 1;
         
         DressIndex = PlayerPrefs.GetInt(PrincessName + "DressIndex", 0);
         faceIndex = PlayerPrefs.GetInt(PrincessName + "FaceIndex", 0);

@@ -56,8 +56,7 @@ public class ResizeByScreen : MonoBehaviour
 
         // Converts pixels to UI units; with activeHeight 640 on a 1280-pixel screen, the factor is
         // 0.5.
-        float tmpScaleFactor = ((float)uiRoot.activeHeight) / Screen.height;
-        scaleFactor = tmpScaleFactor;
+        scaleFactor = ((float)uiRoot.activeHeight) / Screen.height;
 		if (scaleWidth) {
 			if (transform.localScale.x != Screen.width * scaleFactor * percentWidth - widthPadding) {
 				ResizeMe();

@@ -75,10 +75,7 @@ public class UIPanelTrophyAchievements : UIAppPanel
 	{
 		if(!string.IsNullOrEmpty(appPackCode))
 		{
-			List<GameAchievement> ret = new List<GameAchievement>();
-			ret = GameAchievements.Instance.GetListByPack(appPackCode);
-			
-			currentAchievements = ret;
+			currentAchievements = GameAchievements.Instance.GetListByPack(appPackCode);
 		}
 		else
 		{
