@@ -8,7 +8,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J01_DressTheDoll()
+	public void DressTheDoll()
 	{
 		DressupHandler doll = Scene.Handler;
 		Run("tap START", "tap SHOWDRESS", "tap DRESS02");
@@ -43,7 +43,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J02_ColourTheDoll()
+	public void ColourTheDoll()
 	{
 		Run("tap START", "tap SHOWHAIR", "tap HairSwatch02");
 		Same(Color.black, Mat("HairModel0").color);
@@ -64,7 +64,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J03_DressModeMenus()
+	public void DressModeMenus()
 	{
 		string[] menus = { "SHOWHAIR", "SHOWDRESS", "SHOWSKIN", "SHOWSHOE" };
 		string[] panels = { "HairChoices", "DressChoices", "SkinChoices", "ShoeChoices" };
@@ -87,7 +87,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J04_SaveAndLoadInTheDataPanel()
+	public void SaveAndLoadInTheDataPanel()
 	{
 		Run("tap START", "tap SHOWDRESS", "tap DRESS02", "tap SHOWHAIR", "tap HAIR03",
 			"tap SAVEDRESS", "tap SAVETOP", "tap NewPrincessButton/Button", "answer Anna");
@@ -102,7 +102,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J05_SaveLoadAndDeleteByDeviceDialogs()
+	public void SaveLoadAndDeleteByDeviceDialogs()
 	{
 		Run("tap START", "tap SHOWDRESS", "tap DRESS01", "tap SAVEDEVICE");
 		Assert.Contains("Prompt: Save Princess | Enter a Name for your Princess. \"Princess\"", Log);
@@ -122,7 +122,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J06_ViewTheDollInDressMode()
+	public void ViewTheDollInDressMode()
 	{
 		Transform doll = Scene.Doll.transform, hold = Obj("PrincessHoldPos").transform;
 		Run("tap START", "tap 640 400", "wait 1");
@@ -149,7 +149,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J07_PlayMode()
+	public void PlayMode()
 	{
 		Transform doll = Scene.Doll.transform;
 		Run("tap START", "tap PLAYSTUDIO", "tap EFFECT02"); // tapped as soon as its grid is shown
@@ -179,7 +179,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J08_ARTracking()
+	public void ARTracking()
 	{
 		Transform doll = Scene.Doll.transform, arCamera = Scene.ARCamera.transform;
 		Run("tap START");
@@ -203,7 +203,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J09_CustomImageTarget()
+	public void CustomImageTarget()
 	{
 		ImageTargetBehaviour target = Obj("CustomTarget").GetComponent<ImageTargetBehaviour>();
 		UILabel quality = Obj("ScanQuality").GetComponent<UILabel>();
@@ -229,7 +229,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_ScreenshotAndShare()
+	public void ScreenshotAndShare()
 	{
 		Run("tap START", "tap PLAYSTUDIO", "tap SNAP");
 		Assert.Contains("Sound: shutter", Log);
@@ -269,7 +269,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_AchievementsAndStatistics()
+	public void AchievementsAndStatistics()
 	{
 		GameProfileAchievements.Current.SetAchievementValue("achieve_first_dress_default", true);
 		GameProfileStatistics.Current.SetStatisticValue("stat_dresses_made", 1234);
@@ -302,7 +302,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_ShowHideAndMessageHelpers()
+	public void ShowHideAndMessageHelpers()
 	{
 		Run("tap START");
 		Assert.Equal(UIController.GameState.Dress, Scene.UI.cState);
@@ -338,7 +338,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_Links()
+	public void Links()
 	{
 		Run("tap INFO", "tap LINK_WEB", "tap LINK_STORE");
 		Assert.Contains("WebView: http://www.example.com/dress-up", Log);
@@ -346,7 +346,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_LayoutAndAmbience()
+	public void LayoutAndAmbience()
 	{
 		Color[] floorColours = { new Color32(82, 13, 13, 255), new Color32(13, 82, 73, 255), new Color32(34, 82, 13, 255),
 			new Color32(82, 67, 13, 255), new Color32(57, 13, 82, 255), new Color32(13, 24, 82, 255) };
@@ -386,7 +386,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_EditorTools()
+	public void EditorTools()
 	{
 		foreach (string[] copies in new[] { new[] { "HAIR03", "HAIR04" }, new[] { "DRESSPRINT03", "DRESSPRINT04" }, new[] { "SHOE02", "SHOE03" }, new[] { "ACTION01", "ACTION02" } })
 		{
